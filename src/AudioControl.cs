@@ -53,9 +53,9 @@ public class AudioControl : MonoBehaviour {
                 // aClips must be ordered to match the AudioClipType values, since the enum value
                 // is used directly as the index.
                 MusicAS.clip=aClips[(int)audioType];
-                // Music plays only when the stored flag is exactly "T"; an unset key leaves it
-                // silent, though the clip is still assigned.
-                if ( PlayerPrefs.GetString("Music")=="T")
+                // Music plays unless the stored flag is "F"; an unset key counts as on, as BtnControl
+                // shows it.
+                if ( PlayerPrefs.GetString("Music")!="F")
                 {
                     MusicAS.Play();
                 }
@@ -70,7 +70,7 @@ public class AudioControl : MonoBehaviour {
                     //assign the clip
                     SoundASFormLoop.clip = aClips[(int)audioType];
                     //start playback
-                    if (PlayerPrefs.GetString("Sound")=="T")
+                    if (PlayerPrefs.GetString("Sound")!="F")
                     {
                         SoundASFormLoop.Play();
                     }
@@ -84,7 +84,7 @@ public class AudioControl : MonoBehaviour {
             // the one before it.
             default:
                 SoundAS.clip = aClips[(int)audioType];
-                if (PlayerPrefs.GetString("Sound") == "T")
+                if (PlayerPrefs.GetString("Sound") != "F")
                 {
                     SoundAS.Play();
                 }

@@ -12,8 +12,14 @@ public enum AudioClipType {
 	BtnDow2Sound,
 	FinishNodes,
 		
-		Nothing
-	
+		Nothing,
+
+	PauseMusic,
+	PlayStatrt,
+	BtnMoveSound,
+	PlayerPerson,
+	BtnDow1Sound,
+	NetErrorSound
 }
 
 #if UNITY_EDITOR

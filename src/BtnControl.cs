@@ -100,7 +100,7 @@ public class BtnControl : MonoBehaviour {
     /// </summary>
     public void ResetAni()
     {
-        GameOverBtnList.GetComponent<RestFxStart>().OnClickRestFx();
+        GameOverBtnList.GetComponent<FxScript>().BtnOnClick();
 
         LoginCommonBtnList.transform.FindChild("BG").GetComponent<FxfILLDED>().Clear();
         LoginCommonBtnList.transform.FindChild("BG").GetComponent<TweenScale>().PlayForward();
@@ -234,7 +234,7 @@ public class BtnControl : MonoBehaviour {
                 LoginCommonBtnList.transform.FindChild("Right").GetComponent<TweenPosition>().PlayForward();
 
                 GameOverBtnList.SetActive(true);
-                GameOverBtnList.GetComponent<RestFxStart>().OnClickRestFx();
+                GameOverBtnList.GetComponent<FxScript>().BtnOnClick();
                 GameOverBtnList.transform.FindChild("Title").GetComponent<TweenScale>().PlayForward();
 
 

@@ -71,6 +71,7 @@ public class DateControl : MonoBehaviour {
     public void Init()
     {
         MaxCount = (int)PlayerPrefs.GetFloat("MaxScore");
+        MaxSocre.text = MaxCount.ToString();
         ScoreCount = 0;
         IsRun = true;
         Socre.text = ScoreCount.ToString();

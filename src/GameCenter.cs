@@ -10,7 +10,7 @@ public class GameCenter : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+        Authenticated();
 	}
 
     void Authenticated()
@@ -46,8 +46,10 @@ public class GameCenter : MonoBehaviour {
     }
 
     public void ShowLeaderboard() {
+        Social.ShowLeaderboardUI();
     }
 
     public void SetTipsText(string msg) {
+        tips.Text = msg;
     }
 }

@@ -64,6 +64,8 @@ public class GetDataFormServer : MonoBehaviour {
     {
         try
         {
+            // The rows added by an earlier call go first, so each call starts from the ten.
+            Clear();
             int ListCount = listModel.Count;
 
             // Beyond 10 entries the label arrays are resized and clones of the item prefab are
@@ -78,8 +80,6 @@ public class GetDataFormServer : MonoBehaviour {
                     GameObject tempObject = Instantiate(ItemPrefab) as GameObject;
                     tempObject.name ="Item"+ (i+1);
                     tempObject.transform.parent = Grid;
-                    // Needs the eleventh row to exist already, so a second call before Clear would
-                    // add more rows and overrun the arrays.
                     tempObject.transform.localPosition = Grid.GetChild(10).localPosition;
                     listGo.Add(tempObject);
                    }
@@ -162,6 +162,9 @@ public class GetDataFormServer : MonoBehaviour {
 
         for (int i = 0; i < listGo.Count; i++)
         {
+            // Destroy takes effect at the end of the frame; leaving the grid now keeps the rows
+            // counted by the next Show.
+            listGo[i].transform.parent = null;
             UnityEngine.Object.Destroy(listGo[i],0);
         }
         listGo.Clear();

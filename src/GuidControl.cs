@@ -8,8 +8,7 @@ public class GuidControl : MonoBehaviour {
     private UIPlayTween PlayTween;
     private UILabel Lable;
     /// <summary>
-    /// Index 0 is empty, so the first hint displayed by the code is index 2; index 1 is presumably
-    /// already on the label.
+    /// Index 0 is empty; the guide starts on index 1 and shows the next hint each time its tween ends.
     /// </summary>
     string[] stringArray = new string[] {"","不点击屏幕，飞船将在中间飞行。","点击左半边屏幕，飞船向左移动。",
     "点击右半边屏幕，飞船向右移动。","点击左右两边屏幕，飞船将分成两块\r\n分别左右两边移动。"};
@@ -19,6 +18,7 @@ public class GuidControl : MonoBehaviour {
         nowStrIndex = 1;
         PlayTween = gameObject.GetComponent<UIPlayTween>();
         Lable  = gameObject.GetComponent<UILabel>();
+        Lable.text = stringArray[nowStrIndex];
         NextLable.Add(new EventDelegate(this, "NextLableFunction"));
 	    PlayTween.onFinished = NextLable;
 
