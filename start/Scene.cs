@@ -88,8 +88,8 @@ public static class Scene
         GameObject gameSence = Obj("GameSencePanel", null);
         GameObject track = Obj("Track", gameSence);
         GameObject ship = Obj("Ship", gameSence);
-        GameObject left = Obj("Left", ship, -0.5f, -3);
-        GameObject right = Obj("Right", ship, 0.5f, -3);
+        GameObject left = Obj("LeftPlayer", ship, -0.5f, -3);
+        GameObject right = Obj("RightPlayer", ship, 0.5f, -3);
         Sprite(left, "飞船左");
         Sprite(right, "飞船右");
 
