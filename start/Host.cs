@@ -135,7 +135,7 @@ public class Host
             line.Append(go.name).Append(' ').Append(go.transform.localPosition);
             foreach (Component c in go.components)
             {
-                if (c is UILabel label) line.Append(" text=\"").Append(label.text).Append('"');
+                if (c is UILabel label) line.Append(" text=\"").Append(label.text).Append('"').Append(label.gradientTop.Equals(Color.red) ? " red" : "");
                 if (c is UISprite sprite) line.Append(" sprite=").Append(sprite.spriteName).Append(" fill=").Append(sprite.fillAmount.ToString("0.00"));
                 if (c is UITexture texture) line.Append(" uv=").Append(texture.uvRect);
                 if (c is UIButton button) line.Append(" button=").Append(button.normalSprite);
