@@ -162,8 +162,8 @@ public class GetDataFormServer : MonoBehaviour {
 
         for (int i = 0; i < listGo.Count; i++)
         {
-            // Destroy takes effect at the end of the frame; leaving the grid now keeps the rows
-            // counted by the next Show.
+            // Destroy takes effect at the end of the frame, so the row leaves the grid now and a
+            // Show in the same frame does not count it.
             listGo[i].transform.parent = null;
             UnityEngine.Object.Destroy(listGo[i],0);
         }
