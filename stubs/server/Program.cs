@@ -17,11 +17,13 @@ public class Server
     readonly TcpListener listener;
     readonly List<Dictionary<string, string>> ranks = new List<Dictionary<string, string>>();
     readonly string games = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "games.json"));
+    readonly string version;
 
     public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
 
     public Server(int port)
     {
+        version = JsonMapper.ToObject(games)["resVersion"].ToString();
         listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         Task.Run(Accept);
@@ -33,8 +35,6 @@ public class Server
         Console.WriteLine("server stand-in listening on 127.0.0.1:" + server.Port);
         Thread.Sleep(Timeout.Infinite);
     }
-
-    public void Stop() { listener.Stop(); }
 
     async Task Accept()
     {
@@ -69,7 +69,6 @@ public class Server
 
     byte[] Answer(string target)
     {
-        string version = JsonMapper.ToObject(games)["resVersion"].ToString();
         if (target == "/index.php?companysite/getGameInfor") return Encoding.UTF8.GetBytes(games);
         // Missing art: the icon bundle is a blank placeholder.
         if (target == "/appiconsres/" + version + "android.assetbundle") return new byte[16];
