@@ -127,8 +127,9 @@ public static class Scene
         UIButton btnStart = Button("BtnStartGame", loginBtns, 0, -100, "开始游戏");
         TweenScale startScale = Tween<TweenScale>(btnStart.gameObject, 0.3f);
         startScale.from = Vector3.zero;
-        Tween<TweenPosition>(btnStart.gameObject, 0.3f).from = new Vector3(0, -300, 0);
-        btnStart.gameObject.GetComponent<TweenPosition>().to = new Vector3(0, -100, 0);
+        TweenPosition startMove = Tween<TweenPosition>(btnStart.gameObject, 0.3f);
+        startMove.from = new Vector3(0, -300, 0);
+        startMove.to = btnStart.transform.localPosition;
         GameObject di = Obj("di", btnStart.gameObject);
         Sprite(di, "底");
         Tween<TweenAlpha>(di, 0.5f).from = 0;
@@ -144,8 +145,9 @@ public static class Scene
         bg.AddComponent<FxfILLDED>().Sp = Sprite(bg, "边框");
         Tween<TweenScale>(bg, 0.3f);
         GameObject rightList = Obj("Right", loginCommon, 250, 0);
-        Tween<TweenPosition>(rightList, 0.3f).from = new Vector3(500, 0, 0);
-        rightList.GetComponent<TweenPosition>().to = new Vector3(250, 0, 0);
+        TweenPosition rightMove = Tween<TweenPosition>(rightList, 0.3f);
+        rightMove.from = new Vector3(500, 0, 0);
+        rightMove.to = rightList.transform.localPosition;
         UIButton btnMusic = Button("BtnMusicSwitch", rightList, 0, 200, "音乐");
         UIButton btnSound = Button("BtnSounSwitch", rightList, 0, 100, "音量");
         UIButton btnHelp = Button("BtnHelp", rightList, 0, 0, "帮助");

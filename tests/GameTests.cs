@@ -43,7 +43,7 @@ public class Game
         AudioSource source = Find(name).GetComponent<AudioSource>();
         return source.isPlaying ? source.clip.name : null;
     }
-    public Transform Rows(string grid) { return Find("RankingPanel").transform.FindChild(grid); }
+    public Transform Rows() { return Find("RankingPanel").transform.FindChild("Grid"); }
 
     public void Click(string name) { Assert.True(Host.Click(name), "click " + name); }
 
@@ -296,7 +296,7 @@ public class GameTests
         g.Host.Do("type NameLabel " + name);
         g.Click("BtnOkSubmit");
         Assert.True(g.Active("WaitSubmitPanel"));
-        Transform rows = g.Rows("Grid");
+        Transform rows = g.Rows();
         Func<Transform, UILabel> nameOf = r => r.GetChild(1).GetComponent<UILabel>();
         g.Until(() => g.Active("RankingPanel") && Enumerable.Range(0, rows.childCount).Any(i => nameOf(rows.GetChild(i)).text == name));
         Transform own = Enumerable.Range(0, rows.childCount).Select(rows.GetChild).First(r => nameOf(r).text == name);
@@ -342,15 +342,15 @@ public class GameTests
         var g = new Game();
         g.Click("BtnRanking");
         g.Host.Wait(0.5f);
-        Assert.All(Enumerable.Range(0, 10), i => Assert.Equal("--", g.Rows("Grid").GetChild(i).GetChild(1).GetComponent<UILabel>().text));
+        Assert.All(Enumerable.Range(0, 10), i => Assert.Equal("--", g.Rows().GetChild(i).GetChild(1).GetComponent<UILabel>().text));
         g.Click("BtnRankBreak");
         Assert.False(g.Active("RankingPanel"));
         PlayerPrefs.SetString("Json", Ranking("cached", 2));
         var next = new Game(g.Prefs);
         next.Click("BtnRanking");
         next.Host.Wait(0.5f);
-        Assert.Equal("cached1", next.Rows("Grid").GetChild(0).GetChild(1).GetComponent<UILabel>().text);
-        Assert.Equal("--", next.Rows("Grid").GetChild(2).GetChild(1).GetComponent<UILabel>().text);
+        Assert.Equal("cached1", next.Rows().GetChild(0).GetChild(1).GetComponent<UILabel>().text);
+        Assert.Equal("--", next.Rows().GetChild(2).GetChild(1).GetComponent<UILabel>().text);
     }
 
     [Fact]
@@ -363,7 +363,7 @@ public class GameTests
             helper.JsonData(Ranking(prefix, 12));
             g.Host.Wait(0.5f);
         }
-        Transform rows = g.Rows("Grid");
+        Transform rows = g.Rows();
         Assert.Equal(Enumerable.Range(1, 12).Select(i => "second" + i), Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetChild(1).GetComponent<UILabel>().text));
     }
 
