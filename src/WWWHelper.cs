@@ -58,6 +58,8 @@ public class WWWHelper : MonoBehaviour
 			try {
 				if (JsonMapper.ToObject<JsonModel> (m_www.text).ErrorCode == "1") {
 					JsonData (m_www.text);
+				} else {
+					WaitPanel.GetComponent<SubmitScoreControl> ().ShowNoNetWork ();
 				}
 			} 
 			catch (Exception ex) {
@@ -74,6 +76,7 @@ public class WWWHelper : MonoBehaviour
 			WaitPanel.GetComponent<SubmitScoreControl> ().ShowNoNetWork ();
 			
 		}
+		m_www.Dispose ();
 	}
 
 
@@ -95,6 +98,8 @@ public class WWWHelper : MonoBehaviour
 		{
 			jsonText = JsonString;
 		}
+		// The ranking shown now is the one BtnRanking shows next and the one cached.
+		JsonString = jsonText;
 		JsonModel js = JsonMapper.ToObject<JsonModel> (jsonText);
 		
 		if (js != null) {

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -21,9 +23,9 @@ public class Game
     public readonly StringWriter Out = new StringWriter();
     public readonly string Prefs;
 
-    public Game(string prefs = null)
+    public Game(string prefs = null, IWebProxy site = null)
     {
-        HttpClient.DefaultProxy = SiteProxy;
+        HttpClient.DefaultProxy = site ?? SiteProxy;
         Prefs = prefs ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
         PlayerPrefs.File = Prefs;
         Engine.Reset();
@@ -32,6 +34,36 @@ public class Game
         Console.SetOut(Out);
         Scene.Build();
         Host.Wait(0.1f);
+    }
+
+    // A proxy on a port that nothing listens on: the site can't be reached.
+    public static IWebProxy Down()
+    {
+        var closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        return new WebProxy("http://127.0.0.1:" + port);
+    }
+
+    // A proxy that answers every request with 200 OK and this body.
+    public static IWebProxy Answering(string body)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Task.Run(() =>
+        {
+            while (true)
+                using (TcpClient client = listener.AcceptTcpClient())
+                using (NetworkStream stream = client.GetStream())
+                {
+                    var reader = new StreamReader(stream);
+                    while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                    byte[] answer = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + Encoding.UTF8.GetByteCount(body) + "\r\nConnection: close\r\n\r\n" + body);
+                    stream.Write(answer, 0, answer.Length);
+                }
+        });
+        return new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
     }
 
     public GameObject Find(string name) { return Host.Find(name); }
@@ -310,24 +342,28 @@ public class GameTests
         g.Click("BtnRankBreak");
         Assert.False(g.Active("RankingPanel"));
         Assert.True(g.Active("BtnStartGame"));
+        // Viewing the ranking again keeps the new one cached.
+        g.Click("BtnRanking");
+        g.Host.Wait(1.5f);
+        Assert.Contains(JsonMapper.ToObject<JsonModel>(PlayerPrefs.GetString("Json")).GameRanks, r => r.Name == name);
     }
 
     [Fact]
-    public void WithTheServerDownSubmittingShowsTheNetError()
+    public void WithTheServerDownOrRefusingTheScoreSubmittingShowsTheNetError()
     {
         var g = new Game();
         g.RoundToGameOver();
-        var closed = new TcpListener(IPAddress.Loopback, 0);
-        closed.Start();
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
-        closed.Stop();
-        g.Click("BtnSubmitScore");
-        g.Click("BtnOkSubmit");
-        g.Until(() => g.Active("NetErrorPanel"));
-        Assert.False(g.Active("WaitSubmitPanel"));
-        Assert.Equal("NetErrorSound", g.Plays("SoundAS"));
-        g.Click("BtnCanelNetError");
-        Assert.False(g.Active("NetErrorPanel") || g.Active("SubmitRoot"));
+        foreach (IWebProxy site in new[] { Game.Down(), Game.Answering("{\"ErrorCode\":\"0\",\"GameRanks\":[]}") })
+        {
+            HttpClient.DefaultProxy = site;
+            g.Click("BtnSubmitScore");
+            g.Click("BtnOkSubmit");
+            g.Until(() => g.Active("NetErrorPanel"));
+            Assert.False(g.Active("WaitSubmitPanel"));
+            Assert.Equal("NetErrorSound", g.Plays("SoundAS"));
+            g.Click("BtnCanelNetError");
+            Assert.False(g.Active("NetErrorPanel") || g.Active("SubmitRoot"));
+        }
     }
 
     static string Ranking(string prefix, int count)
