@@ -152,6 +152,11 @@ public class SpreadScript : MonoBehaviour {
 	IEnumerator DownloadAsset(string applist)
 	{
 		AppJsonModel data = JsonMapper.ToObject<AppJsonModel> (applist);
+		//没网又没有缓存时没有列表，只关掉等待提示
+		if (data == null) {
+			HandleResult(data);
+			yield break;
+		}
 		//联合数据的资源版本和平台
 		string BundleURL = "http://www.games-portal.example/appiconsres/"+data.resVersion+"android.assetbundle";
 		using (WWW asset = new WWW(BundleURL)) {
@@ -159,6 +164,11 @@ public class SpreadScript : MonoBehaviour {
 			
 			//加载AssetBundle图册
 			AssetBundle bundle = asset.assetBundle;
+			//图册下载失败时列表照样显示，只是没有图标
+			if (bundle == null) {
+				HandleResult(data);
+				yield break;
+			}
 			//AssetBundle图册中加载图集
 			GameObject obj = bundle.Load("IconsAtlas") as GameObject;
 			uiAtlas = obj.GetComponent<UIAtlas>();

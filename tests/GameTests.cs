@@ -423,6 +423,11 @@ public class GameTests
         Assert.Contains("more-games ad", g.Out.ToString());
         g.Host.Do("send SpreadPanel Close");
         Assert.False(g.Active("SpreadPanel"));
+        // Offline the cached list shows without icons; with no cache either, the wait message still goes.
+        var offline = new Game(g.Prefs, Game.Down());
+        offline.Until(() => offline.Find("ItemList").transform.childCount == 3 && !offline.Active("WaitMsg"));
+        var first = new Game(null, Game.Down());
+        first.Until(() => !first.Active("WaitMsg"));
     }
 
     [Fact]
