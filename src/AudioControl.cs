@@ -20,7 +20,7 @@ public class AudioControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        GameDelegetControl.gamePause += Paues;
+        GameDelegetControl.gamePause += Pause;
 
         Init();
 	
@@ -39,7 +39,7 @@ public class AudioControl : MonoBehaviour {
         IsRun = true;
     }
 
-    void Paues(bool IsPlay)
+    void Pause(bool IsPause)
     {
     }
     public void PlayAudio(AudioClipType audioType)

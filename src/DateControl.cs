@@ -76,10 +76,10 @@ public class DateControl : MonoBehaviour {
         IsRun = true;
         Socre.text = ScoreCount.ToString();
     }
-    void Pause(bool IsPlay)
+    void Pause(bool IsPause)
     {
         // Scoring stops while the game is paused.
-        IsRun = !IsPlay;
+        IsRun = !IsPause;
     }
 
 

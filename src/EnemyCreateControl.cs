@@ -26,9 +26,9 @@ public class EnemyCreateControl : MonoBehaviour {
     {
         IsRun = true;
     }
-    void Pause(bool IsPlay)
+    void Pause(bool IsPause)
     {
-        IsRun =! IsPlay;
+        IsRun =! IsPause;
     }
     public void CreateEnemyNow(GameObject side)
     {

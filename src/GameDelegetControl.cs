@@ -6,9 +6,9 @@ using UnityEngine;
 public class GameDelegetControl  {
 
     /// <summary>
-    /// Despite its name, the argument is true when pausing and false when resuming.
+    /// The argument is true when pausing and false when resuming.
     /// </summary>
-    public delegate void GamePause(bool IsPlay);
+    public delegate void GamePause(bool IsPause);
     public static GamePause gamePause;
 
 }

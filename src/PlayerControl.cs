@@ -23,9 +23,9 @@ public class PlayerControl : MonoBehaviour {
         IsRun = true;
     }
 
-    void Pause(bool IsPlay)
+    void Pause(bool IsPause)
     {
-        IsRun = !IsPlay;
+        IsRun = !IsPause;
     }
 
     void OnTriggerEnter(Collider other)

@@ -32,9 +32,9 @@ public class SideCreate : MonoBehaviour {
         IsRun = true;
     }
 
-    void Pause(bool IsPlay)
+    void Pause(bool IsPause)
     {
-        IsRun = !IsPlay;
+        IsRun = !IsPause;
     }
 
     public void Cleaning()

@@ -89,10 +89,10 @@ public class TouchControl : MonoBehaviour
 
 		addPostion = screenWidth / 2f;
 
-		GameDelegetControl.gamePause+=new GameDelegetControl.GamePause(Pause);
+		GameDelegetControl.gamePause+=Pause;
 	}   
-	void  Pause (bool IsPlay) {
-		IsRun=!IsPlay;
+	void  Pause (bool IsPause) {
+		IsRun=!IsPause;
 	}
 	
 	
