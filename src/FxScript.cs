@@ -32,23 +32,19 @@ public class FxScript : MonoBehaviour {
         {
             if (Rest[i].GetComponent<TweenScale>())
             {
-                TweenScale ttScale = Rest[i].GetComponent<TweenScale>();
-                ttScale.ResetToBeginning();
+                Rest[i].GetComponent<TweenScale>().ResetToBeginning();
             }
             if (Rest[i].GetComponent<TweenPosition>())
             {
-                TweenPosition ttScale = Rest[i].GetComponent<TweenPosition>();
-                ttScale.ResetToBeginning();
+                Rest[i].GetComponent<TweenPosition>().ResetToBeginning();
             }
             if (Rest[i].GetComponent<TweenAlpha>())
             {
-                TweenAlpha ttScale = Rest[i].GetComponent<TweenAlpha>();
-                ttScale.ResetToBeginning();
+                Rest[i].GetComponent<TweenAlpha>().ResetToBeginning();
             }
             if (Rest[i].GetComponent<TweenWidth>())
             {
-                TweenWidth ttScale = Rest[i].GetComponent<TweenWidth>();
-                ttScale.ResetToBeginning();
+                Rest[i].GetComponent<TweenWidth>().ResetToBeginning();
             }
 
         }

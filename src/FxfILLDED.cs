@@ -8,7 +8,7 @@ public class FxfILLDED : MonoBehaviour {
 
     public UISprite Sp;
     private bool IsRun;
-    private float add = 0.083333338f;
+    private float add = 1f / 12f;
 	// Use this for initialization
 	void Start () {
         Sp.fillAmount = 0;
