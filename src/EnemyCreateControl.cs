@@ -7,15 +7,15 @@ public class EnemyCreateControl : MonoBehaviour {
     private bool IsRun;
     public GameObject[] Eenmy;
 
-    private static int temp_num = 0;
-    private static int temp_rand = 0;
+    private static int repeatCount = 0;
+    private static int lastLane = 0;
 
 	// Use this for initialization
 	void Start () {
         GameDelegetControl.gamePause += Pause;
         // The seed depends on the time since startup, so each launch produces a different
         // sequence.
-        UnityEngine.Random.seed = ((int)(RealTime.time * 10000));
+        UnityEngine.Random.seed = (int)(RealTime.time * 10000);
 	}
 	
 	// Update is called once per frame
@@ -46,18 +46,18 @@ public class EnemyCreateControl : MonoBehaviour {
     /// The static fields are shared across all instances and both calls, so the repeat limit
     /// applies across top and bottom spawns.
     /// </summary>
-    void CreateAction(GameObject side,string postion)
+    void CreateAction(GameObject side,string position)
     {
-        bool enumIsTemp = true;
-        int temRand = 0;
+        bool drawAgain = true;
+        int lane = 0;
         do  // 创建一组下落匹配   
         {
             // The range is 1 to 4. A lane may repeat once in a row; a third repeat is rerolled.
-            temRand = UnityEngine.Random.Range(1, 5);
+            lane = UnityEngine.Random.Range(1, 5);
 
-            if (temRand == temp_rand)
+            if (lane == lastLane)
             {
-                if (temp_num >= 1)
+                if (repeatCount >= 1)
                 {
                     // In a do-while, continue goes to the loop test, which is still true, so a new
                     // lane is drawn.
@@ -65,37 +65,36 @@ public class EnemyCreateControl : MonoBehaviour {
                 }
                 else
                 {
-                    temp_num++;
+                    repeatCount++;
                 }
             }
             else
             {
-                temp_num = 0;
+                repeatCount = 0;
             }
-            temp_rand = temRand;
-            enumIsTemp = false;
+            lastLane = lane;
+            drawAgain = false;
         }
-        while (enumIsTemp);
+        while (drawAgain);
 
         // The side object must have children named like "TopEnemy1" through "BottomEnemy4".
-        Transform posiTrans = side.transform.FindChild(postion + temRand);
-        int postionEnumber = temRand - 1;
+        Transform posiTrans = side.transform.FindChild(position + lane);
+        int enemyIndex = lane - 1;
         // Lane 3 picks prefab 2 or 3 at random, lane 4 uses prefab 4, so Eenmy needs at least 5
         // entries.
-        if (temRand == 3)
+        if (lane == 3)
         {
             int random = UnityEngine.Random.Range(1, 3);
-            postionEnumber = (random == 1) ? postionEnumber : postionEnumber + 1;
+            enemyIndex = (random == 1) ? enemyIndex : enemyIndex + 1;
         }
-        if (temRand == 4)
+        if (lane == 4)
         {
-            postionEnumber = 4;
+            enemyIndex = 4;
         }
-        GameObject tem = Instantiate(Eenmy[postionEnumber]) as GameObject;
-        tem.transform.parent = posiTrans;
+        GameObject enemy = Instantiate(Eenmy[enemyIndex]) as GameObject;
+        enemy.transform.parent = posiTrans;
         // Prefab 3 is flattened to 0.7 by 0.3; every other prefab keeps unit scale.
-        Vector3 localScale = (postionEnumber == 3) ? new Vector3(0.7f,0.3f,1) : Vector3.one ;
-        tem.transform.localScale = localScale;
-        tem.transform.localPosition = Vector3.zero;
+        enemy.transform.localScale = (enemyIndex == 3) ? new Vector3(0.7f,0.3f,1) : Vector3.one;
+        enemy.transform.localPosition = Vector3.zero;
     }
 }
