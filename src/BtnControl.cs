@@ -201,8 +201,7 @@ public class BtnControl : MonoBehaviour {
                     AC.PlayAudio(AudioClipType.PlayNowMusic);
                     // Index 13 and the other fixed indexes depend on the order of ButtonList in
                     // the inspector.
-                    UIButton tempUIBtn = ButtonList[13];
-                    tempUIBtn.gameObject.SetActive(true);
+                    ButtonList[13].gameObject.SetActive(true);
                     // The guide shows only until "IsFirst" is stored as "F", so on a first run it
                     // appears just once.
                     if (PlayerPrefs.GetString("IsFirst") != "F")

@@ -96,8 +96,8 @@ public class GetDataFormServer : MonoBehaviour {
             for (int i = 0; i < listModel.Count; i++)
             {
                 Name[i].text = listModel[i].Name;
-                Score[i].text = listModel[i].Score.ToString();
-                Ranking[i].text = listModel[i].rownum.ToString();
+                Score[i].text = listModel[i].Score;
+                Ranking[i].text = listModel[i].rownum;
 
                 // The server marks the player's own entry with "1"; it is drawn in red.
                 if (listModel[i].self == "1")
@@ -139,7 +139,7 @@ public class GetDataFormServer : MonoBehaviour {
             Grid.GetComponent<UIGrid>().Reposition();
 
             // Resets only horizontal scroll; the vertical position is kept.
-            Grid.transform.localPosition = new Vector3(0, Grid.transform.localPosition.y,0);
+            Grid.localPosition = new Vector3(0, Grid.localPosition.y,0);
         }
     }
 
@@ -150,7 +150,7 @@ public class GetDataFormServer : MonoBehaviour {
     {
         for (int i = 10; i < Grid.childCount; i++)
         {
-            Grid.GetChild(i).transform.localScale = Vector3.one;
+            Grid.GetChild(i).localScale = Vector3.one;
 
         }
     }

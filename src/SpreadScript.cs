@@ -79,7 +79,7 @@ public class SpreadScript : MonoBehaviour {
 	
 	void Start () {
 		//预估屏幕比例
-		ratio = (float)Screen.width/(float)Screen.height / 0.75f;//0.75是4:3屏幕的比例
+		ratio = (float)Screen.width/Screen.height / 0.75f;//0.75是4:3屏幕的比例
 		//重新定位单元间距
 		uiGrid.cellWidth = uiGrid.cellWidth * ratio;
 		uiGrid.cellHeight = uiGrid.cellHeight * ratio;

@@ -142,7 +142,7 @@ public class WWWHelper : MonoBehaviour
 		
 		yield return new WaitForSeconds (times);
 		
-		IputShow.gameObject.SetActive (false);
+		IputShow.SetActive (false);
 		
 		StartCoroutine (WaiteCloseWaitPanel (1f));
 	}
