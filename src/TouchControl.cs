@@ -41,7 +41,7 @@ public class TouchControl : MonoBehaviour
 
 
 
-	float addPostion;
+	float screenMiddle;
 	
 	Vector3 lefttargePostion;
 	
@@ -57,9 +57,9 @@ public class TouchControl : MonoBehaviour
 	
 
 
-	public GameObject Left;//End point of left
+	public GameObject Left;//left half of the ship
 	
-	public GameObject Right;//The end point of right
+	public GameObject Right;//right half of the ship
 
 	float righSpeed;
 	float leftSpeed;
@@ -87,7 +87,7 @@ public class TouchControl : MonoBehaviour
 
 
 
-		addPostion = screenWidth / 2f;
+		screenMiddle = screenWidth / 2f;
 
 		GameDelegetControl.gamePause+=Pause;
 	}   
@@ -297,7 +297,7 @@ public class TouchControl : MonoBehaviour
 
 
 		if (touch.phase == TouchPhase.Moved) {
-			if (touch.position.x >= addPostion) {
+			if (touch.position.x >= screenMiddle) {
 				touchRightId = 100;
 				touchLeftId = -100;
 			} else {
@@ -315,7 +315,7 @@ public class TouchControl : MonoBehaviour
 
 
 		if (touch.phase == TouchPhase.Ended) {
-			if (touch.position.x >= addPostion) {
+			if (touch.position.x >= screenMiddle) {
 				
 				touchRightId = -100;
 			} else {
@@ -333,7 +333,7 @@ public class TouchControl : MonoBehaviour
 	void TouchDown (Touch touch)
 	{
 		if (touch.phase == TouchPhase.Began) {
-			if (touch.position.x < addPostion)
+			if (touch.position.x < screenMiddle)
 			{
 				if(touchLeft.fingerId>-1)
 				{
@@ -342,7 +342,7 @@ public class TouchControl : MonoBehaviour
 				}
 
 			}
-			else if (touch.position.x >= addPostion&&touchRight.fingerId>-1)
+			else if (touch.position.x >= screenMiddle&&touchRight.fingerId>-1)
 			{
 				touchRight = touch;
 				touchRightId = 1002;
