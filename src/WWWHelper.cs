@@ -14,19 +14,19 @@ public class WWWHelper : MonoBehaviour
 	public static WWWHelper Instance { get { return instance; } }
 
 	/// <summary>
-	/// Get while object.
+	/// The submit panel's parent, hidden once the ranking shows.
 	/// </summary>
 	public GameObject IputShow;
 
 
 
 	/// <summary>
-	/// show exit.
+	/// The ranking panel.
 	/// </summary>
 	public GameObject Show;
 
 	/// <summary>
-	/// Wait Show.
+	/// The wait panel shown while a score is submitted.
 	/// </summary>
 	public GameObject WaitPanel;
 
